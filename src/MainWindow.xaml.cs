@@ -94,32 +94,30 @@ namespace GalbeRa
 
             lblIP.Content = "";
 
+            if (Online.CheckForInternetConnection())
             {
-                if (Online.CheckForInternetConnection())
-                {
-                    BackgroundWorker bwGetIPAddress = new BackgroundWorker();
-                    bwGetIPAddress.WorkerSupportsCancellation = true;
-                    bwGetIPAddress.DoWork += new DoWorkEventHandler(getIPDoWork);
-                    bwGetIPAddress.RunWorkerCompleted += new RunWorkerCompletedEventHandler(getIPDone);
-                    bwGetIPAddress.RunWorkerAsync();
+                BackgroundWorker bwGetIPAddress = new BackgroundWorker();
+                bwGetIPAddress.WorkerSupportsCancellation = true;
+                bwGetIPAddress.DoWork += new DoWorkEventHandler(getIPDoWork);
+                bwGetIPAddress.RunWorkerCompleted += new RunWorkerCompletedEventHandler(getIPDone);
+                bwGetIPAddress.RunWorkerAsync();
 
-                    BackgroundWorker bwCheckNewVersion = new BackgroundWorker();
-                    bwCheckNewVersion.WorkerSupportsCancellation = true;
-                    bwCheckNewVersion.DoWork += new DoWorkEventHandler(getCurrVersionDoWork);
-                    bwCheckNewVersion.RunWorkerCompleted += new RunWorkerCompletedEventHandler(getCurrVersionDone);
-                    bwCheckNewVersion.RunWorkerAsync();
-                }
-                else
-                {
-                    DoubleAnimation animMainWindowShowup = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(2)));
-                    animMainWindowShowup.BeginTime = TimeSpan.FromSeconds(1);
-                    tabsCont.Visibility = Visibility.Visible;
-                    tabsCont.BeginAnimation(Canvas.OpacityProperty, animMainWindowShowup);
-                    simVersion.BeginAnimation(Canvas.OpacityProperty, animMainWindowShowup);
-                }
-
-                RefreshToggle();
+                BackgroundWorker bwCheckNewVersion = new BackgroundWorker();
+                bwCheckNewVersion.WorkerSupportsCancellation = true;
+                bwCheckNewVersion.DoWork += new DoWorkEventHandler(getCurrVersionDoWork);
+                bwCheckNewVersion.RunWorkerCompleted += new RunWorkerCompletedEventHandler(getCurrVersionDone);
+                bwCheckNewVersion.RunWorkerAsync();
             }
+            else
+            {
+                DoubleAnimation animMainWindowShowup = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(2)));
+                animMainWindowShowup.BeginTime = TimeSpan.FromSeconds(1);
+                tabsCont.Visibility = Visibility.Visible;
+                tabsCont.BeginAnimation(Canvas.OpacityProperty, animMainWindowShowup);
+                simVersion.BeginAnimation(Canvas.OpacityProperty, animMainWindowShowup);
+            }
+
+            RefreshToggle();
         }
 
         public void getIPDoWork(object sender, DoWorkEventArgs e)
@@ -235,12 +233,10 @@ namespace GalbeRa
                 {
                     if (txtOrderNum.Text.Length > 0)
                     {
+                        if (MinoTix.Register(txtLastName.Text))
                         {
-                            if (MinoTix.Register(txtLastName.Text))
-                            {
-                                lblThankYou.Content = "Thank you Captain " + txtLastName.Text + " for your purchase!";
-                                tabsCont.SelectedIndex = 1;                                
-                            }
+                            lblThankYou.Content = "Thank you Captain " + txtLastName.Text + " for your purchase!";
+                            tabsCont.SelectedIndex = 1;                                
                         }
                     }
                     else
@@ -278,26 +274,24 @@ namespace GalbeRa
 
         private void RefreshToggle()
         {
+            if (MinoTix.VerifyEntriesMinoTix())
             {
-                if (MinoTix.VerifyEntriesMinoTix())
+                MinoTixEnabled = true;
+                Label lblBtnContent = (Label)btnToggleMinoTix.Template.FindName("lblBtnContent", btnToggleMinoTix);
+                if (lblBtnContent != null)
                 {
-                    MinoTixEnabled = true;
-                    Label lblBtnContent = (Label)btnToggleMinoTix.Template.FindName("lblBtnContent", btnToggleMinoTix);
-                    if (lblBtnContent != null)
-                    {
-                        lblBtnContent.Content = "MinoTix is enabled. Click to disable!";
-                        lblBtnContent.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AA24DE2C"));
-                    }
+                    lblBtnContent.Content = "MinoTix is enabled. Click to disable!";
+                    lblBtnContent.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AA24DE2C"));
                 }
-                else
+            }
+            else
+            {
+                MinoTixEnabled = false;
+                Label lblBtnContent = (Label)btnToggleMinoTix.Template.FindName("lblBtnContent", btnToggleMinoTix);
+                if (lblBtnContent != null)
                 {
-                    MinoTixEnabled = false;
-                    Label lblBtnContent = (Label)btnToggleMinoTix.Template.FindName("lblBtnContent", btnToggleMinoTix);
-                    if (lblBtnContent != null)
-                    {
-                        lblBtnContent.Content = "MinoTix is disabled. Click to enable!";
-                        lblBtnContent.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AADE2424"));
-                    }
+                    lblBtnContent.Content = "MinoTix is disabled. Click to enable!";
+                    lblBtnContent.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#AADE2424"));
                 }
             }
         }
@@ -306,32 +300,30 @@ namespace GalbeRa
         {
             if (File.Exists(Variables.FSXpath + "\\MinoTix2010\\Versions\\PMDG737NGXRB\\Gauges\\MinoTixNGXRB.gau"))
             {
+                if (!MinoTix.CheckLegacy())
                 {
-                    if (!MinoTix.CheckLegacy())
+                    if (MinoTix.VerifyEntriesMinoTix())
                     {
+                        MinoTix.RemoveEntriesMinoTix();
                         if (MinoTix.VerifyEntriesMinoTix())
                         {
-                            MinoTix.RemoveEntriesMinoTix();
-                            if (MinoTix.VerifyEntriesMinoTix())
-                            {
-                                MessageBox.Show("The MinoTix window and gauge entries were not removed from the NGX's panel.cfg file. This is most likely due to Windows write permission issues. Please disable User Account Control (UAC) fully and run this Config Manager as Admin. Please consult the MinoTix Support forum for additional assistance.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
-                            }
+                            MessageBox.Show("The MinoTix window and gauge entries were not removed from the NGX's panel.cfg file. This is most likely due to Windows write permission issues. Please disable User Account Control (UAC) fully and run this Config Manager as Admin. Please consult the MinoTix Support forum for additional assistance.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
                         }
-                        else
-                        {
-                            MinoTix.RemoveEntriesMinoTix();
-                            MinoTix.AddEntriesMinoTix();
-                            if (!MinoTix.VerifyEntriesMinoTix())
-                            {
-                                MessageBox.Show("The required MinoTix window and gauge entries were not added to the NGX's panel.cfg file. This is most likely due to Windows write permission issues. Please disable User Account Control (UAC) fully and run this Config Manager as Admin. Please consult the MinoTix Support forum for additional assistance.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
-                            }
-                        }
-                        RefreshToggle();
                     }
                     else
                     {
-                        MessageBox.Show("The old, legacy version of MinoTix NGX was detected on your PMDG NGX's panel.cfg file. Please re-install the PMDG 737 NGX to restore your PMDG 737 NGX's panel.cfg file to its original condition." + "\n\n" + "After you have done that, you may enable MinoTix NGX Reboot.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        MinoTix.RemoveEntriesMinoTix();
+                        MinoTix.AddEntriesMinoTix();
+                        if (!MinoTix.VerifyEntriesMinoTix())
+                        {
+                            MessageBox.Show("The required MinoTix window and gauge entries were not added to the NGX's panel.cfg file. This is most likely due to Windows write permission issues. Please disable User Account Control (UAC) fully and run this Config Manager as Admin. Please consult the MinoTix Support forum for additional assistance.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        }
                     }
+                    RefreshToggle();
+                }
+                else
+                {
+                    MessageBox.Show("The old, legacy version of MinoTix NGX was detected on your PMDG NGX's panel.cfg file. Please re-install the PMDG 737 NGX to restore your PMDG 737 NGX's panel.cfg file to its original condition." + "\n\n" + "After you have done that, you may enable MinoTix NGX Reboot.", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
             }
             else
