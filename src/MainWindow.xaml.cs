@@ -155,12 +155,7 @@ namespace GalbeRa
         {
             if (Online.CurrentVersion != version && Online.CurrentVersion != "")
             {
-                string message1 = "An important software update is available for your version of MinoTix: PMDG 737 NGX Reboot.\n\nDo you want to visit the update page?";
-                string caption1 = "Update available";
-                MessageBoxButton button1 = MessageBoxButton.YesNo;
-                MessageBoxImage image = MessageBoxImage.Warning;
-
-                MessageBoxResult result = MessageBox.Show(message1, caption1, button1, image);
+                MessageBoxResult result = MessageBox.Show("An important software update is available for your version of MinoTix: PMDG 737 NGX Reboot.\n\nDo you want to visit the update page?", "Update available", MessageBoxButton.YesNo, MessageBoxImage.Warning);
 
                 if (result == MessageBoxResult.Yes)
                 {
