@@ -193,7 +193,7 @@ namespace GalbeRa
             textBox.Foreground = brush;
         }
 
-        private bool isOnlyLetters(string input)
+        private bool isNotEmpty(string input)
         {
             if (input.Length == 0)
             {
@@ -220,7 +220,7 @@ namespace GalbeRa
 
         private void btnSubmitActivation_Click(object sender, RoutedEventArgs e)
         {
-            if (isOnlyLetters(txtFirstName.Text) && isOnlyLetters(txtLastName.Text))
+            if (isNotEmpty(txtFirstName.Text) && isNotEmpty(txtLastName.Text))
             {
                 if (txtEmail.Text.IndexOf("@") >= 1 &&
                     txtEmail.Text.LastIndexOf(".") >= 3 &&
